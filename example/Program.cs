@@ -48,7 +48,7 @@ public static class Program
         {
             presses = new KeyCode[0];
             // A cleared box starts a new paragraph.
-            if (!text.text.StartsWith(shown))
+            if (!text.text.StartsWith(shown, StringComparison.Ordinal))
             {
                 Console.WriteLine();
                 Console.WriteLine();
