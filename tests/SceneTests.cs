@@ -33,7 +33,7 @@ public class SceneTests
     }
 
     // The presses are down in the first frame only.
-    private static void RunFrames(int count, params KeyCode[] presses)
+    internal static void RunFrames(int count, params KeyCode[] presses)
     {
         Engine.RunFrame(Program.FrameTime, presses);
         for (int i = 1; i < count; i++)
